@@ -1,0 +1,72 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PanelScore : MonoBehaviour
+{
+	private Text text;
+
+	/// <summary>
+	/// Order matches player indexes 1 to 4; slot 3 is filled with the human's name on each enable.
+	/// </summary>
+	private string[] playersNames = new string[]
+	{
+		"Alex Stone",
+		"Nina Hale",
+		"Oscar Grant",
+		string.Empty
+	};
+
+	private void OnEnable()
+	{
+		this.playersNames[3] = PlayerName.GetPlayerName();
+		this.text = base.GetComponent<Text>();
+		// Once anyone reaches 100, the leader line is prefixed; GetLeaderPlayerIndex is
+		// zero-based, matching this array.
+		if (!ScoreManager.ShouldContinueGame())
+		{
+			this.text.text = string.Concat(new object[]
+			{
+				this.playersNames[ScoreManager.GetLeaderPlayerIndex()],
+				" win!!!\n\n",
+				this.playersNames[0],
+				"\t",
+				ScoreManager.GetPlayerTotalScore(1),
+				"\n",
+				this.playersNames[1],
+				"\t",
+				ScoreManager.GetPlayerTotalScore(2),
+				"\n",
+				this.playersNames[2],
+				"\t",
+				ScoreManager.GetPlayerTotalScore(3),
+				"\n",
+				this.playersNames[3],
+				"\t",
+				ScoreManager.GetPlayerTotalScore(4),
+				"\n"
+			});
+		}
+		else
+		{
+			this.text.text = string.Concat(new object[]
+			{
+				this.playersNames[0],
+				"\t",
+				ScoreManager.GetPlayerTotalScore(1),
+				"\n",
+				this.playersNames[1],
+				"\t",
+				ScoreManager.GetPlayerTotalScore(2),
+				"\n",
+				this.playersNames[2],
+				"\t",
+				ScoreManager.GetPlayerTotalScore(3),
+				"\n",
+				this.playersNames[3],
+				"\t",
+				ScoreManager.GetPlayerTotalScore(4),
+				"\n"
+			});
+		}
+	}
+}
