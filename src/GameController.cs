@@ -128,9 +128,10 @@ public class GameController : MonoBehaviour {
             // Thirteen tricks use up the 13-card hands, which ends the round.
             if (++turnIndex == 13)
             {
+                // The round's points are added first, so the round that reaches 100 ends the game.
+                ScoreManager.IncreaseStageScore();
                 if (ScoreManager.ShouldContinueGame())
                 {
-                    ScoreManager.IncreaseStageScore();
                     infoPanel.ShowScores();
                     while (infoPanel.IsActive())
                     {
@@ -149,7 +150,9 @@ public class GameController : MonoBehaviour {
                     {
                         yield return null;
                     }
-                    // The game is over: saves are deleted so the finished game cannot be resumed.
+                    // The game is over: disabled first, so that OnDisable saves no more, then the
+                    // saves are deleted so the finished game cannot be resumed.
+                    enabled = false;
                     dataManager.DeleteAllData();
                     SceneLoader.SLoadScene("1");
                 }

@@ -45,9 +45,8 @@ public class Model
                 Card card = list[index];
                 int num = this.cards.IndexOf(card);
                 card.playerIndex = i + 1;
-                // Player 4 is the human; computer players' cards start Disabled so they cannot be
-                // selected.
-                card.state = ((card.playerIndex != 4) ? Card.State.Disabled : Card.State.None);
+                // Player 4 is the human; computer players' cards are dealt face down, as Hided.
+                card.state = ((card.playerIndex != 4) ? Card.State.Hided : Card.State.None);
                 this.cards[num] = card;
                 list.RemoveAt(index);
             }
@@ -125,10 +124,10 @@ public class Model
     // Reference method to Unselect method with card index passed
     public void UnSelectCard(int cardIndex)
     {
-        // Restores the pre-selection state: Disabled for computer players, None for player 4.
+        // Restores the pre-selection state: Hided for computer players, None for player 4.
         if (this.cards[cardIndex].state == Card.State.Selected)
         {
-            this.cards[cardIndex].state = ((this.cards[cardIndex].playerIndex != 4) ? Card.State.Disabled : Card.State.None);
+            this.cards[cardIndex].state = ((this.cards[cardIndex].playerIndex != 4) ? Card.State.Hided : Card.State.None);
         }
     }
 

@@ -17,7 +17,7 @@ public class MoreHintsTool : PopUpToolBase
         hasPopUpsHints = value;
     }
 
-    public bool GetHasPopUps()
+    public override bool GetHasPopUps()
     {
         return hasPopUpsHints;
     }

@@ -105,7 +105,7 @@ public class PassCard : MonoBehaviour
             if (ModelHelper.model.cards[j].state == Card.State.Selected)
             {
                 ModelHelper.model.IncreaseCardPlayerIndex(j, PassCard.instance.passCardValue);
-                // Unselect after reassignment so Disabled or None follows the new owner.
+                // Unselect after reassignment so Hided or None follows the new owner.
                 ModelHelper.model.UnSelectCard(j);
             }
         }

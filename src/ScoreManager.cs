@@ -86,11 +86,12 @@ public static class ScoreManager
     // Return leader player index
 	public static int GetLeaderPlayerIndex()
 	{
-		// Highest total wins the lookup; ties go to the lower index. Result is zero-based.
+		// Lowest total wins the lookup, as in Hearts; ties go to the lower index. Result is
+		// zero-based.
 		int num = 0;
 		for (int i = 1; i < ScoreManager.playerTotalScores.Length; i++)
 		{
-			if (ScoreManager.playerTotalScores[i] > ScoreManager.playerTotalScores[num])
+			if (ScoreManager.playerTotalScores[i] < ScoreManager.playerTotalScores[num])
 			{
 				num = i;
 			}
