@@ -22,3 +22,48 @@ public class GameTests : Harness
         Assert.Equal(points, RoundScore(winner.player));
     }
 }
+
+public class RoundTests : Harness
+{
+    // Job 5: after 13 tricks the score panel; Play Again deals the next round.
+    [Fact]
+    public void RoundEndsWithTheScorePanel()
+    {
+        PlayerPrefs.SetString("PlayerName", "Ann");
+        Start();
+        Do("click NewGame");
+        Do("wait 1");
+        foreach (CardView card in Hand.Take(3))
+            Do("click " + card.name);
+        Do("click Pass");
+        PlayRound();
+        string screen = Program.Screen();
+        int[] totals = Enumerable.Range(1, 4).Select(ScoreManager.GetPlayerTotalScore).ToArray();
+        Assert.True(totals.Sum() == 26 || totals.Count(t => t == 26) == 3, screen);
+        foreach (string name in new[] { "Ivo Kestrel", "Lena Marsh", "Otto Finch", "Ann" })
+            Assert.Contains(name + "...", screen);
+        Assert.Contains("Play Again", screen);
+        Do("click OK");
+        Do("wait 1");
+        Assert.Equal(13, Hand.Count);
+        Assert.Contains("To Pass Them To The Right", Program.Screen());
+    }
+}
+
+public class GameEndTests : Harness
+{
+    // Job 6: the round that reaches 100 ends the game, the lowest total wins, no save is left.
+    [Fact]
+    public void GameEndsInTheRoundThatReaches100()
+    {
+        Model model = new Model();
+        Resume(model, 0, model.GetFirstTurnPlayerIndex(), false, 99, 99, 99, 50);
+        PlayRound();
+        Assert.StartsWith("You win!!!", Label("Info").text);
+        Assert.Contains("[Facebook] Game Won", Log);
+        Do("click OK");
+        Do("wait 1");
+        Assert.False(System.IO.File.Exists(System.IO.Path.Combine(Data, "savedModel.gd")));
+        Assert.Contains("(Continue, off)", Program.Screen());
+    }
+}
