@@ -55,13 +55,7 @@ namespace UnityEngine
         {
             frame++;
             Time.time += Time.deltaTime;
-            foreach (Behaviour b in behaviours.ToList())
-                if (b.live && !b.started && !b.destroyed)
-                {
-                    b.started = true;
-                    if (Invoke(b, "Start", null, false) is IEnumerator routine)
-                        StartCoroutine((MonoBehaviour)b, routine);
-                }
+            StartPending();
             foreach (Behaviour b in behaviours.ToList())
                 if (b.live && b.started && !b.destroyed)
                     Call(b, "Update", null, false);
@@ -79,6 +73,18 @@ namespace UnityEngine
                     Step(r);
             if (sceneToLoad != null)
                 LoadNow();
+        }
+
+        // Start, before a behaviour's first Update.
+        static void StartPending()
+        {
+            foreach (Behaviour b in behaviours.ToList())
+                if (b.live && !b.started && !b.destroyed)
+                {
+                    b.started = true;
+                    if (Invoke(b, "Start", null, false) is IEnumerator routine)
+                        StartCoroutine((MonoBehaviour)b, routine);
+                }
         }
 
         public static void Run(float seconds)
@@ -135,6 +141,8 @@ namespace UnityEngine
             // The scene's objects wake once it is built, so their serialized fields are set first.
             foreach (GameObject go in roots.Except(before).ToList())
                 Refresh(go);
+            // The new scene is first seen after its Start calls.
+            StartPending();
         }
 
         internal static void Register(GameObject go)
