@@ -116,8 +116,10 @@ public class GameController : MonoBehaviour {
                 {
                     yield return null;
                 }
-                yield return new WaitForSeconds(1f);
+                // The turn passes on before the pause, so a game saved during it resumes with the
+                // next player.
                 turnPlayerIndex = turnPlayerIndex + 1 >= 5 ? 1 : turnPlayerIndex + 1;
+                yield return new WaitForSeconds(1f);
             }
 
             yield return new WaitForSeconds(1f);

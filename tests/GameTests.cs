@@ -67,3 +67,155 @@ public class GameEndTests : Harness
         Assert.Contains("(Continue, off)", Program.Screen());
     }
 }
+
+public class PlayTests : Harness
+{
+    static string[] Sprites(System.Collections.Generic.IEnumerable<CardView> cards)
+    {
+        return cards.Select(Sprite).ToArray();
+    }
+
+    // Job 3: three cards passed to the left (a fourth click drops the oldest); fewer is refused.
+    [Fact]
+    public void PassingGivesThreeCards()
+    {
+        Start();
+        Do("click NewGame");
+        Do("wait 1");
+        string[] dealt = Sprites(Hand);
+        Do("click Pass");
+        Assert.Contains("You must select three cards to pass to the specified player.", Message);
+        Do("click OK");
+        for (int i = 1; i <= 4; i++)
+            Do("click Card" + i);
+        Do("click Pass");
+        Assert.DoesNotContain("[Pass]", Program.Screen());
+        Assert.Equal(13, Hand.Count);
+        Engine.Quit();
+        Model saved = new Model { cards = new DataManager().LoadModel() };
+        Assert.Equal(dealt.Skip(1).Take(3), saved.cards.Where(c => c.playerIndex == 1 && dealt.Contains((int)c.suit + "_" + c.value)).Select(c => (int)c.suit + "_" + c.value));
+        Assert.Equal(3, saved.GetPlayerCards(4).Count(c => !dealt.Contains((int)c.suit + "_" + c.value)));
+    }
+
+    // The second round passes right, the third across, the fourth not at all.
+    [Fact]
+    public void PassDirectionFollowsTheRound()
+    {
+        foreach (var (totals, label, to) in new[] { (new[] { 13, 13, 0, 0 }, "Right", 3), (new[] { 26, 0, 26, 0 }, "Top", 2) })
+        {
+            Model model = new Model();
+            Resume(model, 0, 1, false, totals);
+            Assert.Contains("To Pass Them To The " + label, Program.Screen());
+            string[] passed = Sprites(Hand.Take(3));
+            Do("click Card1");
+            Do("click Card2");
+            Do("click Card3");
+            Do("click Pass");
+            Engine.Quit();
+            Assert.All(new DataManager().LoadModel().Where(c => passed.Contains((int)c.suit + "_" + c.value)), c => Assert.Equal(to, c.playerIndex));
+        }
+        Resume(new Model(), 0, 1, false, 26, 26, 26, 0);
+        Assert.DoesNotContain("[Pass]", Program.Screen());
+    }
+
+    // Job 7: Back saves the game; Continue restores hand, field and scores, and play goes on.
+    [Fact]
+    public void LeftGameResumes()
+    {
+        Start();
+        Do("click NewGame");
+        Do("wait 1");
+        Do("click Card1");
+        Do("click Card2");
+        Do("click Card3");
+        Do("click Pass");
+        Assert.True(PlayCard());
+        string[] hand = Sprites(Hand);
+        var field = Field;
+        Assert.Contains("[Continue]", Do("click Back"));
+        Do("click Continue");
+        Assert.Equal(hand, Sprites(Hand));
+        Assert.Equal(field, Field);
+        for (int i = 0; i < 10 && Field.Count < 4; i++)
+            Do("wait 0.5");
+        Assert.Equal(4, Field.Count);
+        Assert.Single(Field, c => c.player == 4);
+        Assert.Equal(12, Hand.Count);
+    }
+
+    // Job 8: the top bar's New Game asks first; Yes deals anew with an interstitial, No keeps it.
+    [Fact]
+    public void NewGameFromTheTopBar()
+    {
+        Start();
+        Do("click NewGame");
+        Do("wait 1");
+        string[] hand = Sprites(Hand);
+        Assert.Contains("DIALOG New Game: Are you sure", Do("click NewGame"));
+        Do("answer no");
+        Assert.Equal(hand, Sprites(Hand));
+        Assert.Equal(40, Energy);
+        Do("click NewGame");
+        Do("answer yes");
+        Do("wait 1");
+        Assert.Equal(30, Energy);
+        Assert.NotEqual(hand, Sprites(Hand));
+        Assert.Contains("[ad] interstitial shown", Out.ToString());
+
+        PlayerPrefs.SetInt("EnergyCount", 5);
+        Do("click NewGame");
+        Assert.Equal("Not enough energy to start new game.", Message);
+        Assert.Null(DialogManager.Instance.Open);
+    }
+
+    // Job 16: shuffle at a deal, move when a card is selected or played, flip after a trick.
+    [Fact]
+    public void SoundsFollowThePlay()
+    {
+        Resume(Deal("3_2"), 0, 4, false, 20, 20, 20, 20);
+        int Played(string clip) => Log.Split('\n').Count(line => line.StartsWith("[Audio] SFX plays " + clip));
+        Assert.Equal(1, Played("Shuffle"));
+        Do("click " + Hand.First(c => Sprite(c) == "3_2").name);
+        Assert.Equal(1, Played("Move"));
+        Do("click Play");
+        Assert.Equal(2, Played("Move"));
+        Assert.Equal(0, Played("Flip"));
+        Do("wait 6");
+        Assert.Equal(1, Played("Flip"));
+    }
+
+    // Each of GameController's rule checks refuses its card with its message.
+    [Fact]
+    public void RuleChecksRefuseWithTheirMessage()
+    {
+        Model model = Deal("3_5", "2_12", "0_3", "1_4");
+        Resume(model, 0, model.GetCard(Card.Suit.club, 2).playerIndex, false, 20, 20, 20, 20);
+        Do("wait 3");
+        Assert.EndsWith("You may not play the Queen of Spades on the first trick of a hand.", TryPlay("2_12"));
+        Assert.EndsWith("You may not play the Heart card on the first trick of a hand.", TryPlay("0_3"));
+        Assert.EndsWith("You must play a card from the suit that was led.", TryPlay("1_4"));
+        Assert.Null(TryPlay("3_5"));
+
+        Resume(Deal("0_3", "1_4"), 1, 4, false, 20, 20, 20, 20);
+        Assert.EndsWith("You may not lead with hearts until a hearts has been played.", TryPlay("0_3"));
+        Assert.DoesNotContain("Hearts are broken!", Program.Screen());
+
+        Resume(Deal(Enumerable.Range(2, 13).Select(v => "0_" + v).ToArray()), 1, 4, false, 20, 20, 20, 20);
+        Assert.Null(TryPlay("0_3"));
+        Assert.Contains("Hearts are broken!", Program.Screen());
+    }
+
+    // Shooting the moon: the other three get 26 each.
+    [Fact]
+    public void ShootingTheMoonGivesTheOthers26()
+    {
+        ScoreManager.ClearAllScores();
+        ScoreManager.IncreaseTurnScore(2, 26);
+        ScoreManager.IncreaseStageScore();
+        Assert.Equal(new[] { 26, 0, 26, 26 }, ScoreManager.playerTotalScores);
+        ScoreManager.IncreaseTurnScore(1, 13);
+        ScoreManager.IncreaseTurnScore(3, 13);
+        ScoreManager.IncreaseStageScore();
+        Assert.Equal(new[] { 39, 0, 39, 26 }, ScoreManager.playerTotalScores);
+    }
+}

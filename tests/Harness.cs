@@ -129,17 +129,17 @@ public abstract class Harness : IDisposable
         return message;
     }
 
-    // Plays the player's first legal card at each turn until the score panel shows.
-    protected static void PlayRound()
+    // Plays the player's first legal card at its next turn; false once the score panel shows.
+    protected static bool PlayCard()
     {
-        for (int step = 0; step < 400 && Label("ButtonText")?.text != "Play Again"; step++)
+        for (int step = 0; step < 60 && Label("ButtonText")?.text != "Play Again"; step++)
         {
             foreach (CardView card in Hand)
             {
                 Do("click " + card.name);
                 Do("click Play");
                 if (card.transform.parent.name == "Field")
-                    break;
+                    return true;
                 string message = Message;
                 if (message != null)
                     Do("click OK");
@@ -149,28 +149,43 @@ public abstract class Harness : IDisposable
             }
             Do("wait 1");
         }
+        return false;
     }
 
-    // A new Model in which the player holds the given cards ("suit_value"), the rest as dealt.
+    protected static void PlayRound()
+    {
+        while (PlayCard())
+        {
+        }
+    }
+
+    // A new Model in which the player holds the given cards ("suit_value"), the two of clubs only
+    // if given, and the rest as dealt.
     protected static Model Deal(params string[] hand)
     {
         Model model = new Model();
         List<Card> wanted = hand.Select(h => model.cards.First(c => (int)c.suit + "_" + c.value == h)).ToList();
+        Card two = model.GetCard(Card.Suit.club, 2);
+        if (!wanted.Contains(two) && two.playerIndex == 4)
+            Swap(two, model.GetPlayerCards(1).First(c => !wanted.Contains(c)));
         List<Card> spare = model.GetPlayerCards(4).Except(wanted).ToList();
-        foreach (Card card in wanted.Where(c => c.playerIndex != 4))
+        foreach (Card card in wanted.Where(c => c.playerIndex != 4).ToList())
         {
-            spare[0].playerIndex = card.playerIndex;
-            spare[0].state = Card.State.Hided;
+            Swap(card, spare[0]);
             spare.RemoveAt(0);
-            card.playerIndex = 4;
-            card.state = Card.State.None;
         }
         return model;
+    }
+
+    static void Swap(Card a, Card b)
+    {
+        (a.playerIndex, b.playerIndex, a.state, b.state) = (b.playerIndex, a.playerIndex, b.state, a.state);
     }
 
     // Writes a saved game and continues it from the menu.
     protected static void Resume(Model model, int turn, int player, bool hearts, params int[] totals)
     {
+        Engine.Quit();
         DataManager data = new DataManager();
         data.SaveModel(model.cards);
         data.SaveGameData(turn, player, hearts ? 1 : 0);
