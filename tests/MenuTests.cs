@@ -106,3 +106,19 @@ public class MenuTests : Harness
         Assert.Contains("[browser] https://play.google.com/store/apps/developer?id=Example%20Studio", Out.ToString());
     }
 }
+
+public class RemoveAdsTimeTests : Harness
+{
+    // Job 11: while ads are off the button stays hidden; once the time is over it returns.
+    [Fact]
+    public void RemoveAdsButtonReturnsWhenTheTimeIsOver()
+    {
+        PlayerPrefs.SetFloat("ShowAdsTime_Seconds", (float)DateTime.Now.Subtract(DateTime.MinValue).TotalSeconds + 3 * 3600);
+        Start();
+        Assert.DoesNotContain("[RemoveAds]", Program.Screen());
+        Assert.Contains("[ad] banner removed", Out.ToString());
+        PlayerPrefs.SetFloat("ShowAdsTime_Seconds", 0f);
+        Do("click Rules");
+        Assert.Contains("[RemoveAds]", Do("click Back"));
+    }
+}
