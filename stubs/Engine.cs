@@ -236,7 +236,7 @@ namespace UnityEngine
                 {
                     Type t = field.FieldType;
                     bool serialized = field.IsPublic || field.IsDefined(typeof(SerializeField));
-                    if (!serialized || field.IsNotSerialized || field.GetValue(component) != null)
+                    if (!serialized || field.IsDefined(typeof(NonSerializedAttribute)) || field.GetValue(component) != null)
                         continue;
                     if (t == typeof(string))
                         field.SetValue(component, string.Empty);

@@ -8,7 +8,7 @@ using Xunit;
 // player comes back once after the real 60 seconds that an offer asks for.
 public class OffersFixture : Harness
 {
-    public readonly string FirstOffer, SecondOffer, ToolOffer, HintsOffer, RemoveAdsOffer, Back, HintsAgain, Output, Log;
+    public readonly string FirstOffer, SecondOffer, ToolOffer, HintsOffer, RemoveAdsOffer, Back, HintsAgain, Output, PlayerLog;
     public readonly int EnergyBackSooner, EnergyBack;
     public readonly float AdsOffUntil;
 
@@ -57,7 +57,7 @@ public class OffersFixture : Harness
         NotificationCenter.DefaultCenter().PostNotification("MoreHints");
         HintsAgain = Do("show");
         Output = Out.ToString();
-        Log = base.Log;
+        PlayerLog = Log;
     }
 
     public string Printed
@@ -122,6 +122,6 @@ public class OfferTests : IClassFixture<OffersFixture>
         Assert.Contains("DIALOG More Hints: Try our word game", offers.HintsOffer);
         Assert.Equal(8, Hints.GetHints());
         Assert.DoesNotContain("DIALOG", offers.HintsAgain);
-        Assert.DoesNotContain("Exception", offers.Log);
+        Assert.DoesNotContain("Exception", offers.PlayerLog);
     }
 }
