@@ -1,8 +1,10 @@
 // The engine host's part on the console: loads scene "1", passes the player's commands on, one a
 // line, and prints the screen after each.
 using System;
+using System.Collections.Concurrent;
 using System.Globalization;
 using System.Text;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -13,9 +15,24 @@ public static class Program
     {
         Start();
         Console.WriteLine(Screen());
-        string line;
-        while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
-            Console.WriteLine(Run(line));
+        BlockingCollection<string> lines = new BlockingCollection<string>();
+        new Thread(() =>
+        {
+            string read;
+            while ((read = Console.ReadLine()) != null)
+                lines.Add(read);
+            lines.CompleteAdding();
+        }) { IsBackground = true }.Start();
+        // Between commands the game runs on in real time, as on the phone.
+        while (!lines.IsCompleted)
+        {
+            if (!lines.TryTake(out string line, (int)(Engine.FrameTime * 1000)))
+                Engine.Frame();
+            else if (line.Trim() == "quit")
+                break;
+            else
+                Console.WriteLine(Run(line));
+        }
         // Unity's quit, so a game in progress is saved.
         Engine.Quit();
     }
