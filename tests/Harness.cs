@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -53,14 +52,9 @@ public abstract class Harness : IDisposable
         return Program.Run(command);
     }
 
-    protected static void Start(string scene = "1")
+    protected static void Start()
     {
         Program.Start();
-        if (scene != "1")
-        {
-            SceneManager.LoadScene(scene);
-            Engine.Frame();
-        }
         Loaded();
     }
 
