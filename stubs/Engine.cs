@@ -19,7 +19,6 @@ namespace UnityEngine
         static readonly List<Timer> timers = new List<Timer>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-        static readonly List<Behaviour> waking = new List<Behaviour>();
         static string sceneToLoad;
         static bool building;
         static int frame;
@@ -58,7 +57,7 @@ namespace UnityEngine
             StartPending();
             foreach (Behaviour b in behaviours.ToList())
                 if (b.live && b.started && !b.destroyed)
-                    Call(b, "Update", null, false);
+                    Call(b, "Update", null);
             foreach (Timer t in timers.ToList())
                 if (timers.Contains(t) && Time.time >= t.due && t.owner.gameObject.activeInHierarchy)
                 {
@@ -66,7 +65,7 @@ namespace UnityEngine
                         timers.Remove(t);
                     else
                         t.due += t.repeat;
-                    Call(t.owner, t.method, null, false);
+                    Call(t.owner, t.method, null);
                 }
             foreach (Routine r in routines.ToList())
                 if (routines.Contains(r) && r.frame < frame && r.ready())
@@ -82,7 +81,7 @@ namespace UnityEngine
                 if (b.live && !b.started && !b.destroyed)
                 {
                     b.started = true;
-                    if (Invoke(b, "Start", null, false) is IEnumerator routine)
+                    if (Invoke(b, "Start", null) is IEnumerator routine)
                         StartCoroutine((MonoBehaviour)b, routine);
                 }
         }
@@ -97,7 +96,7 @@ namespace UnityEngine
         {
             foreach (Behaviour b in behaviours.ToList())
                 if (!b.destroyed && b.gameObject.activeInHierarchy)
-                    Call(b, "OnApplicationPause", isPaused, false);
+                    Call(b, "OnApplicationPause", isPaused);
         }
 
         // Unity's quit: every object is disabled and destroyed, then the engine starts afresh.
@@ -186,7 +185,7 @@ namespace UnityEngine
             if (b.gameObject.activeInHierarchy && !b.awoken)
             {
                 b.awoken = true;
-                Call(b, "Awake", null, false);
+                Call(b, "Awake", null);
             }
             bool active = b.gameObject.activeInHierarchy;
             if (!active)
@@ -195,7 +194,7 @@ namespace UnityEngine
             if (live != b.live)
             {
                 b.live = live;
-                Call(b, live ? "OnEnable" : "OnDisable", null, false);
+                Call(b, live ? "OnEnable" : "OnDisable", null);
             }
         }
 
@@ -209,11 +208,11 @@ namespace UnityEngine
                 if (b.live)
                 {
                     b.live = false;
-                    Call(b, "OnDisable", null, false);
+                    Call(b, "OnDisable", null);
                 }
             foreach (Behaviour b in dying)
                 if (b.awoken)
-                    Call(b, "OnDestroy", null, false);
+                    Call(b, "OnDestroy", null);
             foreach (GameObject g in all)
             {
                 g.destroyed = true;
@@ -262,16 +261,15 @@ namespace UnityEngine
         }
 
         // Calls the method if the behaviour has it; an exception is logged and the engine goes on.
-        internal static bool Call(Behaviour b, string name, object value, bool withValue)
+        internal static bool Call(Behaviour b, string name, object value)
         {
-            MethodInfo method = Find(b.GetType(), name);
-            if (method == null)
+            if (Find(b.GetType(), name) == null)
                 return false;
-            Invoke(b, name, value, withValue);
+            Invoke(b, name, value);
             return true;
         }
 
-        static object Invoke(Behaviour b, string name, object value, bool withValue)
+        static object Invoke(Behaviour b, string name, object value)
         {
             MethodInfo method = Find(b.GetType(), name);
             if (method == null)

@@ -266,7 +266,7 @@ namespace UnityEngine
                 return;
             bool received = false;
             foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToList())
-                received |= Engine.Call(behaviour, methodName, value, true);
+                received |= Engine.Call(behaviour, methodName, value);
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.Log("SendMessage " + methodName + " has no receiver!");
         }
