@@ -5,7 +5,9 @@ public class AdMobManager : MonoBehaviour {
     
 	void Start () {
 		
-		ShowBanner ();
+		// While ads are off (RemoveAdsTool) no banner is shown.
+		if (RemoveAdsTool.ShouldShowAds())
+			ShowBanner ();
 
     }
 

@@ -72,6 +72,7 @@ public class Energy : MonoBehaviour {
         while (DateTime.Now >= addEnergyTime)
         {
             addEnergyTime = addEnergyTime.AddSeconds(PlayerPrefs.GetInt("TimePerEnergy"));
+            PlayerPrefs.SetString("NextEnergyTime", addEnergyTime.ToString());
             AddEnergy(1);
             // Once full, the next refill is timed from now, so time spent at the cap is not
             // banked.

@@ -65,6 +65,9 @@ public class GameController : MonoBehaviour {
         turnPlayerIndex  = data[1];
         canUseHearts     = (data[2] == 0) ? false : true;
         model.cards      = dataManager.LoadModel();
+        // The card views start unselected, so the restored model does too.
+        foreach (Card card in model.cards)
+            model.UnSelectCard(card.index);
         turnCards        = dataManager.LoadTurnCards();
         dataManager.LoadCurrentScore();
         dataManager.LoadTotalScore();
@@ -73,7 +76,12 @@ public class GameController : MonoBehaviour {
         NotificationCenter.DefaultCenter().PostNotification(this, "SetPlayedCardSibling", turnCards);
         // From here views animate again, as in a new game.
         GameTypeManager.isNewGame = true;
-        StartCoroutine(TurnsLoop());
+        // A game left at the end-of-round score panel goes on with the next round, as Play Again
+        // would; the round's points are already in the saved totals.
+        if (turnIndex == 13)
+            InitNewStage(false);
+        else
+            StartCoroutine(TurnsLoop());
     }
 
     private IEnumerator TurnsLoop()
@@ -146,16 +154,17 @@ public class GameController : MonoBehaviour {
                 }
                 else
                 {
+                    // The game is over: disabled first, so that OnDisable saves no more, then the
+                    // saves are deleted before the final panel, so the finished game cannot be
+                    // resumed however the player leaves it.
+                    enabled = false;
+                    dataManager.DeleteAllData();
                     infoPanel.ShowScores();
                     NotificationCenter.DefaultCenter().PostNotification("OnGameWon");
                     while (infoPanel.IsActive())
                     {
                         yield return null;
                     }
-                    // The game is over: disabled first, so that OnDisable saves no more, then the
-                    // saves are deleted so the finished game cannot be resumed.
-                    enabled = false;
-                    dataManager.DeleteAllData();
                     SceneLoader.SLoadScene("1");
                 }
             }
@@ -177,8 +186,8 @@ public class GameController : MonoBehaviour {
 
     /// <summary>
     /// AI choice: the two of clubs to open the round; otherwise the highest card of the led suit
-    /// that is below some played card, else its first such card; the queen of spades when void;
-    /// else a random legal card.
+    /// that is below some played card, else its first such card; the queen of spades when void,
+    /// after the first trick; else a random legal card.
     /// </summary>
     private Card GetCard(bool isFirstTurn, int playerIndex, Card initialCard)
     {
@@ -220,7 +229,7 @@ public class GameController : MonoBehaviour {
                 }
 
                 Card queenOfSpades = model.GetCard(Card.Suit.spade, 12);
-                if (queenOfSpades.playerIndex == playerIndex && queenOfSpades.state != Card.State.Disabled)
+                if (!isFirstTurn && queenOfSpades.playerIndex == playerIndex && queenOfSpades.state != Card.State.Disabled)
                 {
                     return queenOfSpades;
                 }

@@ -10,9 +10,9 @@ public class PanelScore : MonoBehaviour
 	/// </summary>
 	private string[] playersNames = new string[]
 	{
-		"Alex Stone",
-		"Nina Hale",
-		"Oscar Grant",
+		"Ivo Kestrel",
+		"Lena Marsh",
+		"Otto Finch",
 		string.Empty
 	};
 

@@ -40,13 +40,21 @@ public class RoundTests : Harness
         string screen = Program.Screen();
         int[] totals = Enumerable.Range(1, 4).Select(ScoreManager.GetPlayerTotalScore).ToArray();
         Assert.True(totals.Sum() == 26 || totals.Count(t => t == 26) == 3, screen);
+        // The panel's text and its score rows name each player the same way.
         foreach (string name in new[] { "Ivo Kestrel", "Lena Marsh", "Otto Finch", "Ann" })
+        {
+            Assert.Contains(name + "\t", screen);
             Assert.Contains(name + "...", screen);
+        }
         Assert.Contains("Play Again", screen);
         Do("click OK");
         Do("wait 1");
         Assert.Equal(13, Hand.Count);
         Assert.Contains("To Pass Them To The Right", Program.Screen());
+        // A later message comes without the score rows.
+        string message = Do("click Pass");
+        Assert.Contains("You must select three cards", message);
+        Assert.DoesNotContain("Ivo Kestrel", message);
     }
 }
 
@@ -56,15 +64,19 @@ public class GameEndTests : Harness
     [Fact]
     public void GameEndsInTheRoundThatReaches100()
     {
-        Model model = new Model();
-        Resume(model, 0, model.GetFirstTurnPlayerIndex(), false, 99, 99, 99, 50);
-        PlayRound();
-        Assert.StartsWith("You win!!!", Label("Info").text);
-        Assert.Contains("[Facebook] Game Won", Log);
-        Do("click OK");
-        Do("wait 1");
-        Assert.False(System.IO.File.Exists(System.IO.Path.Combine(Data, "savedModel.gd")));
-        Assert.Contains("(Continue, off)", Program.Screen());
+        // Left by OK or by Back at the final panel, the game cannot be continued.
+        foreach (string leave in new[] { "OK", "Back" })
+        {
+            Model model = new Model();
+            Resume(model, 0, model.GetFirstTurnPlayerIndex(), false, 99, 99, 99, 50);
+            PlayRound();
+            Assert.StartsWith("You win!!!", Label("Info").text);
+            Assert.Contains("[Facebook] Game Won", Log);
+            Do("click " + leave);
+            Do("wait 1");
+            Assert.False(System.IO.File.Exists(System.IO.Path.Combine(Data, "savedModel.gd")));
+            Assert.Contains("(Continue, off)", Program.Screen());
+        }
     }
 }
 
@@ -143,6 +155,35 @@ public class PlayTests : Harness
         Assert.Equal(12, Hand.Count);
     }
 
+    // A card selected before leaving comes back unselected: after Continue the clicked card is
+    // the one played.
+    [Fact]
+    public void ResumedGameHasNoHiddenSelection()
+    {
+        Resume(Deal("3_2", "0_3"), 0, 4, false, 20, 20, 20, 20);
+        Do("click " + Hand.First(c => Sprite(c) == "0_3").name);
+        Do("click Back");
+        Do("click Continue");
+        Do("wait 1");
+        Assert.Null(TryPlay("3_2"));
+        Assert.Equal((4, "3_2"), Field[0]);
+    }
+
+    // A game left at the end-of-round score panel goes on with the next round and its totals.
+    [Fact]
+    public void GameLeftAtTheScorePanelDealsTheNextRound()
+    {
+        Model model = new Model();
+        Resume(model, 0, model.GetFirstTurnPlayerIndex(), false, 20, 20, 20, 20);
+        PlayRound();
+        int[] totals = (int[])ScoreManager.playerTotalScores.Clone();
+        Do("click Back");
+        Do("click Continue");
+        Do("wait 1");
+        Assert.Equal(13, Hand.Count);
+        Assert.Equal(totals, ScoreManager.playerTotalScores);
+    }
+
     // Job 8: the top bar's New Game asks first; Yes deals anew with an interstitial, No keeps it.
     [Fact]
     public void NewGameFromTheTopBar()
@@ -203,6 +244,23 @@ public class PlayTests : Harness
         Resume(Deal(Enumerable.Range(2, 13).Select(v => "0_" + v).ToArray()), 1, 4, false, 20, 20, 20, 20);
         Assert.Null(TryPlay("0_3"));
         Assert.Contains("Hearts are broken!", Program.Screen());
+    }
+
+    // A computer player void in clubs keeps the queen of spades out of the first trick.
+    [Fact]
+    public void ComputerPlayerHoldsTheQueenInTheFirstTrick()
+    {
+        Model model = Deal("3_2");
+        Card queen = model.GetCard(Card.Suit.spade, 12);
+        if (queen.playerIndex != 1)
+            Swap(queen, model.GetPlayerCards(1).First(c => c.suit != Card.Suit.club));
+        foreach (Card club in model.GetPlayerCards(1).Where(c => c.suit == Card.Suit.club))
+            Swap(club, model.GetPlayerCards(2).First(c => c.suit != Card.Suit.club));
+        Resume(model, 0, 4, false, 20, 20, 20, 20);
+        Assert.Null(TryPlay("3_2"));
+        Do("wait 1.5");
+        Assert.Equal(1, Field[1].player);
+        Assert.NotEqual("2_12", Field[1].card);
     }
 
     // Shooting the moon: the other three get 26 each.

@@ -171,7 +171,7 @@ public abstract class Harness : IDisposable
         return model;
     }
 
-    static void Swap(Card a, Card b)
+    protected static void Swap(Card a, Card b)
     {
         (a.playerIndex, b.playerIndex, a.state, b.state) = (b.playerIndex, a.playerIndex, b.state, a.state);
     }

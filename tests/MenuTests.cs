@@ -48,6 +48,10 @@ public class MenuTests : Harness
         Start();
         Assert.Equal(26, Energy);
         Assert.Contains("Energy: 26/60", Program.Screen());
+        // Paid once: loading the menu again pays nothing more.
+        Do("click Rules");
+        Do("click Back");
+        Assert.Equal(26, Energy);
 
         Engine.Quit();
         PlayerPrefs.SetInt("EnergyCount", 58);
@@ -90,6 +94,7 @@ public class MenuTests : Harness
         Do("click NewGame");
         Do("wait 1");
         Assert.Equal("Ann", Label("PlayerName").text);
+        Assert.Contains("[Audio] SFX plays Shuffle at volume 0.2", Log);
         Assert.Equal(0.2f, Program.Find<AudioSource>("SFX").volume);
         Assert.Equal(0.7f, Program.Find<AudioSource>("Music").volume);
         Do("click Back");
@@ -117,8 +122,12 @@ public class RemoveAdsTimeTests : Harness
         Start();
         Assert.DoesNotContain("[RemoveAds]", Program.Screen());
         Assert.Contains("[ad] banner removed", Out.ToString());
+        Do("click Rules");
+        Do("click Back");
+        Assert.DoesNotContain("[ad] banner shown", Out.ToString());
         PlayerPrefs.SetFloat("ShowAdsTime_Seconds", 0f);
         Do("click Rules");
         Assert.Contains("[RemoveAds]", Do("click Back"));
+        Assert.Contains("[ad] banner shown", Out.ToString());
     }
 }
