@@ -21,7 +21,7 @@ public class GameController : MonoBehaviour {
     private GameObject heartsBreakPanel;
     [HideInInspector]
     public List<Card> turnCards = new List<Card>();
-    private bool isPlayerTurnComfirmed;
+    private bool isPlayerTurnComfirmed = true;
     private bool canUseHearts;
     private int turnPlayerIndex;
     private int turnIndex;

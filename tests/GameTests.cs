@@ -169,6 +169,24 @@ public class PlayTests : Harness
         Assert.Equal((4, "3_2"), Field[0]);
     }
 
+    // Straight after Continue the player's turn is still shut: the card is played once, after the
+    // pause, and the trick holds one card of the player's.
+    [Fact]
+    public void ResumedGameWaitsForThePlayersTurn()
+    {
+        Resume(Deal("1_4", "1_5"), 1, 4, false, 20, 20, 20, 20);
+        Do("click Back");
+        Do("click Continue");
+        Assert.Null(TryPlay("1_4"));
+        Assert.Empty(Field);
+        Do("wait 1");
+        Do("click Play");
+        Assert.Null(TryPlay("1_5"));
+        Do("wait 2");
+        Assert.Single(Field, c => c.player == 4);
+        Assert.Equal((4, "1_4"), Field[0]);
+    }
+
     // A game left at the end-of-round score panel goes on with the next round and its totals.
     [Fact]
     public void GameLeftAtTheScorePanelDealsTheNextRound()
