@@ -35,15 +35,18 @@ public class Energy : MonoBehaviour {
             PlayerPrefs.SetInt("EnergyPerGame", 5);
             PlayerPrefs.SetString("NextEnergyTime", DateTime.Now.ToString());
         }
-        // The Parse callback may run off the main thread, so it only fills a list; this poll
-        // copies the values into PlayerPrefs on the main thread.
+        // The Parse callback may run off the main thread, so it only fills a list, under a lock;
+        // this poll copies the values into PlayerPrefs on the main thread.
         InvokeRepeating("InitParseData", 0.1f, 0.1f);
         ParseQuery<ParseObject> query = ParseObject.GetQuery("EnergyData");
         query.FirstAsync().ContinueWith(t => {
             ParseObject obj = t.Result;
-            parsedata.Add(obj.Get<int>("MaxEnergyCount"));
-            parsedata.Add(obj.Get<int>("TimePerEnergy"));
-            parsedata.Add(obj.Get<int>("EnergyPerGame"));
+            lock (parsedata)
+            {
+                parsedata.Add(obj.Get<int>("MaxEnergyCount"));
+                parsedata.Add(obj.Get<int>("TimePerEnergy"));
+                parsedata.Add(obj.Get<int>("EnergyPerGame"));
+            }
         });
         StartCoroutine(EnergyTimer());
     }
@@ -53,12 +56,15 @@ public class Energy : MonoBehaviour {
     /// </summary>
     private void InitParseData()
     {
-        if(parsedata.Count == 3)
+        lock (parsedata)
         {
-            PlayerPrefs.SetInt("MaxEnergyCount", parsedata[0]);
-            PlayerPrefs.SetInt("TimePerEnergy", parsedata[1]);
-            PlayerPrefs.SetInt("EnergyPerGame", parsedata[2]);
-            CancelInvoke();
+            if(parsedata.Count == 3)
+            {
+                PlayerPrefs.SetInt("MaxEnergyCount", parsedata[0]);
+                PlayerPrefs.SetInt("TimePerEnergy", parsedata[1]);
+                PlayerPrefs.SetInt("EnergyPerGame", parsedata[2]);
+                CancelInvoke();
+            }
         }
     }
 

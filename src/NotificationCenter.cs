@@ -101,7 +101,8 @@ public class NotificationCenter : MonoBehaviour {
 		List<Component> notifyList = (List<Component>)notifications[aNotification.name];
 		if (notifyList != null) {
 			// Iterates a copy so receivers that add or remove observers during SendMessage do not
-			// break the loop.
+			// break the loop; destroyed observers are then dropped from the stored list.
+			List<Component> storedList = notifyList;
 			notifyList = new List<Component>(notifyList);		
 			List<Component> removeList = new List<Component> ();			
 			foreach (Component listView in notifyList) {
@@ -114,7 +115,7 @@ public class NotificationCenter : MonoBehaviour {
 			}
 			
 			foreach (Component listView in removeList) {
-				notifyList.Remove (listView);				
+				storedList.Remove (listView);				
 			}			
 		}else {
 			Debug.Log ("Notify list not found in PostNotification:" + aNotification.name);

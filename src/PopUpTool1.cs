@@ -29,7 +29,7 @@ public class PopUpTool1 : MonoBehaviour
         NotificationCenter.DefaultCenter().AddObserver(this, "MoreEnergy");
         WWW www = new WWW("http://203.0.113.10/api/v1/hearts/popups/moreenergy");
         yield return www;
-        if (www.isDone)
+        if (string.IsNullOrEmpty(www.error))
         {
             listAds = (Json.Deserialize(www.text) as IDictionary) ["popups"] as IList;
         }      

@@ -14,10 +14,11 @@ public class PopUpToolBase : MonoBehaviour
 	protected bool isRequestConfirmed;
 	protected DateTime startTime;
     private static bool hasPopUpsBase = true;
+    private PopUpTool.PopUpsLoaded onPopUpsLoaded;
 
 	private void Awake()
 	{
-		PopUpTool.OnPopUpsLoaded += delegate(List<PopUp> _popups) {
+		onPopUpsLoaded = delegate(List<PopUp> _popups) {
 			foreach (PopUp popup in _popups)
 			{
 				if (string.Equals(popup.screen, screen.ToString(), StringComparison.OrdinalIgnoreCase))
@@ -28,9 +29,16 @@ public class PopUpToolBase : MonoBehaviour
 
             SetHasPopUps(GetActivePopUp() != null);
 		};
+		PopUpTool.OnPopUpsLoaded += onPopUpsLoaded;
 
 		nativePopUp = GetComponent<NativePopUp>();
 		NotificationCenter.DefaultCenter().AddObserver(this, screen.ToString(), "Activate");
+	}
+
+	// The static event outlives the scene, so a destroyed tool is taken off it.
+	private void OnDestroy()
+	{
+		PopUpTool.OnPopUpsLoaded -= onPopUpsLoaded;
 	}
 
 	public void Activate()
