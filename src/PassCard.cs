@@ -28,7 +28,7 @@ public class PassCard : MonoBehaviour
         this.passCard.SetActive(true);
         // Every completed round adds 26 to the combined totals, so dividing by 26 gives the round
         // number: rounds 0, 1, 2 pass left, right, top, and later ones pass nothing.
-        switch (ScoreManager.GetAllScores() / 0x1A)
+        switch (ScoreManager.GetAllScores() / 26)
         {
             case 0:
                 this.passCard.GetComponentInChildren<Text>().text = "To Pass Them To The Left";
@@ -87,15 +87,15 @@ public class PassCard : MonoBehaviour
         // Computer players select three random cards each
         for (int i = 1; i < 4; i++)
         {
-            int num = 0;
+            int selectedCount = 0;
             List<Card> playerCards = ModelHelper.model.GetPlayerCards(i);
-            while (num < 3)
+            while (selectedCount < 3)
             {
                 int index = Random.Range(0, playerCards.Count);
                 if (playerCards[index].state != Card.State.Selected)
                 {
                     ModelHelper.model.SelectCard(playerCards[index]);
-                    num++;
+                    selectedCount++;
                 }
             }
         }

@@ -30,11 +30,11 @@ public static class ScoreManager
 	{
 		for (int i = 0; i < ScoreManager.playerScores.Length; i++)
 		{
-			int num = ScoreManager.playerScores[i];
+			int score = ScoreManager.playerScores[i];
 
 			// A player holding all 26 points shoots the moon: the other three each get 26 instead,
 			// and the loop stops.
-			if (num == 13 + 13) //26
+			if (score == 26)
 			{
 				for (int j = 0; j < ScoreManager.playerScores.Length; j++)
 				{
@@ -73,9 +73,9 @@ public static class ScoreManager
 	public static bool ShouldContinueGame()
 	{
         // Ends once any total reaches 100, not strictly above.
-        foreach (int num in ScoreManager.playerTotalScores)
+        foreach (int totalScore in ScoreManager.playerTotalScores)
         {
-            if (num >= 100) //100
+            if (totalScore >= 100)
             {
                 return false;
             }
@@ -88,15 +88,15 @@ public static class ScoreManager
 	{
 		// Lowest total wins the lookup, as in Hearts; ties go to the lower index. Result is
 		// zero-based.
-		int num = 0;
+		int leaderIndex = 0;
 		for (int i = 1; i < ScoreManager.playerTotalScores.Length; i++)
 		{
-			if (ScoreManager.playerTotalScores[i] < ScoreManager.playerTotalScores[num])
+			if (ScoreManager.playerTotalScores[i] < ScoreManager.playerTotalScores[leaderIndex])
 			{
-				num = i;
+				leaderIndex = i;
 			}
 		}
-		return num;
+		return leaderIndex;
 	}
 
 	/// <summary>
@@ -104,11 +104,11 @@ public static class ScoreManager
 	/// </summary>
 	public static int GetAllScores()
 	{
-		int num = 0;
-		foreach (int num2 in ScoreManager.playerTotalScores)
+		int sum = 0;
+		foreach (int totalScore in ScoreManager.playerTotalScores)
 		{
-			num += num2;
+			sum += totalScore;
 		}
-		return num;
+		return sum;
 	}
 }
