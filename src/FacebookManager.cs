@@ -22,7 +22,7 @@ public class FacebookManager : MonoBehaviour {
 
     void OnGameWon()
     {
-		if (ScoreManager.GetLeaderPlayerIndex () + 1 == 4 && FB.IsInitialized) {
+		if (ScoreManager.GetLeaderPlayerIndex () + 1 == GameController.humanPlayerIndex && FB.IsInitialized) {
 			FB.LogAppEvent("Game Won", 1.0f, null);
 		}
     }

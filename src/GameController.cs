@@ -10,7 +10,7 @@ using UnityEngine.UI;
 /// </summary>
 public class GameController : MonoBehaviour {
 
-    private const int humanPlayerIndex = 4;
+    public const int humanPlayerIndex = 4;
     private DataManager dataManager;
     private Model model;
     public static GameController instance;

@@ -12,7 +12,7 @@ public class Model
     /// </summary>
     public Model()
     {
-        int num = 0;
+        int cardIndex = 0;
         foreach (Card.Suit value in Enum.GetValues(typeof(Card.Suit)))
         {
             for (int i = 2; i < 15; i++)
@@ -21,7 +21,7 @@ public class Model
                 card.state = Card.State.None;
                 card.value = i;
                 card.suit = value;
-                card.index = num++;
+                card.index = cardIndex++;
                 this.cards.Add(card);
             }
         }
@@ -43,11 +43,9 @@ public class Model
                 // Pick a random card from the remaining deck
                 int index = UnityEngine.Random.Range(0, list.Count);
                 Card card = list[index];
-                int num = this.cards.IndexOf(card);
                 card.playerIndex = i + 1;
                 // Player 4 is the human; computer players' cards are dealt face down, as Hided.
-                card.state = ((card.playerIndex != 4) ? Card.State.Hided : Card.State.None);
-                this.cards[num] = card;
+                card.state = card.playerIndex != GameController.humanPlayerIndex ? Card.State.Hided : Card.State.None;
                 list.RemoveAt(index);
             }
         }
@@ -100,17 +98,17 @@ public class Model
     /// </summary>
     public void SelectCard(int playerIndex, int cellIndex)
     {
-        int num = this.cards.IndexOf(this.GetPlayerCards(playerIndex)[cellIndex]);
-        this.cards[num].state = Card.State.Selected;
+        int cardIndex = this.cards.IndexOf(this.GetPlayerCards(playerIndex)[cellIndex]);
+        this.cards[cardIndex].state = Card.State.Selected;
     }
 
     // Make card unselected
     public void UnSelectCard(int playerIndex, int cellIndex)
     {
-        int num = this.cards.IndexOf(this.GetPlayerCards(playerIndex)[cellIndex]);
-        if (this.cards[num].state == Card.State.Selected)
+        int cardIndex = this.cards.IndexOf(this.GetPlayerCards(playerIndex)[cellIndex]);
+        if (this.cards[cardIndex].state == Card.State.Selected)
         {
-            this.cards[num].state = Card.State.None;
+            this.cards[cardIndex].state = Card.State.None;
         }
     }
 
@@ -127,7 +125,7 @@ public class Model
         // Restores the pre-selection state: Hided for computer players, None for player 4.
         if (this.cards[cardIndex].state == Card.State.Selected)
         {
-            this.cards[cardIndex].state = ((this.cards[cardIndex].playerIndex != 4) ? Card.State.Hided : Card.State.None);
+            this.cards[cardIndex].state = this.cards[cardIndex].playerIndex != GameController.humanPlayerIndex ? Card.State.Hided : Card.State.None;
         }
     }
 
@@ -153,19 +151,19 @@ public class Model
     // Calculates the total score for each turn. Hearts = 1 score point, Spade Queen = 13 score points, else zero
     public int CalculateTurnScore(List<Card> cardsList)
     {
-        int num = 0;
+        int score = 0;
         foreach (Card current in cardsList)
         {
             if (current.suit == Card.Suit.heart)
             {
-                num++;
+                score++;
             }
             else if (current.suit == Card.Suit.spade && current.value == 12)
             {
-                num += 13;
+                score += 13;
             }
         }
-        return num;
+        return score;
     }
 
     // Turn loser is the player with the highest card of the led suit
@@ -187,15 +185,15 @@ public class Model
     // Get played cards number
     public int GetPlayedCardsCount()
     {
-        int num = 0;
+        int count = 0;
         foreach (Card current in this.cards)
         {
             if (current.state == Card.State.Played)
             {
-                num++;
+                count++;
             }
         }
-        return num;
+        return count;
     }
 
     // Get player's selected card
