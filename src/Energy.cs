@@ -146,7 +146,7 @@ public class Energy : MonoBehaviour {
     /// </summary>
     public bool StartNewGame()
     {
-        if (IsEnuoghEnergy())
+        if (IsEnoughEnergy())
         {
             PlayerPrefs.SetInt("EnergyCount", GetEnergyCount() - GetEnergyPerGame());
             return true;
@@ -154,7 +154,7 @@ public class Energy : MonoBehaviour {
         return false;
     }
 
-    public bool IsEnuoghEnergy()
+    public bool IsEnoughEnergy()
     {
         if (GetEnergyCount() >= GetEnergyPerGame())
         {

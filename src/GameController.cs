@@ -21,7 +21,7 @@ public class GameController : MonoBehaviour {
     private GameObject heartsBreakPanel;
     [HideInInspector]
     public List<Card> turnCards = new List<Card>();
-    private bool isPlayerTurnComfirmed = true;
+    private bool isPlayerTurnConfirmed = true;
     private bool canUseHearts;
     private int turnPlayerIndex;
     private int turnIndex;
@@ -63,7 +63,7 @@ public class GameController : MonoBehaviour {
         List<int> data = dataManager.LoadGameData();
         turnIndex        = data[0];
         turnPlayerIndex  = data[1];
-        canUseHearts     = (data[2] == 0) ? false : true;
+        canUseHearts     = data[2] != 0;
         model.cards      = dataManager.LoadModel();
         // The card views start unselected, so the restored model does too.
         foreach (Card card in model.cards)
@@ -116,11 +116,11 @@ public class GameController : MonoBehaviour {
                 }
                 else
                 {
-                    isPlayerTurnComfirmed = false;
+                    isPlayerTurnConfirmed = false;
                 }
                 // The AI sets the flag at once through UpdatePlayedData; the human's turn waits
                 // for TryConfirmPlayerTurn.
-                while (!isPlayerTurnComfirmed)
+                while (!isPlayerTurnConfirmed)
                 {
                     yield return null;
                 }
@@ -362,7 +362,7 @@ public class GameController : MonoBehaviour {
                 heartsBreakPanel.SetActive(true);
             }
         }
-        else if(card.suit == Card.Suit.heart && !canUseHearts && initialCard != null && initialCard.suit != Card.Suit.heart && !canUseHearts)
+        else if(card.suit == Card.Suit.heart && !canUseHearts && initialCard != null && initialCard.suit != Card.Suit.heart)
         {
             canUseHearts = true;
             heartsBreakPanel.SetActive(true);
@@ -382,7 +382,7 @@ public class GameController : MonoBehaviour {
     /// </summary>
     private void TryConfirmPlayerTurn()
     {
-        if (turnPlayerIndex == humanPlayerIndex && !isPlayerTurnComfirmed)
+        if (turnPlayerIndex == humanPlayerIndex && !isPlayerTurnConfirmed)
         {
             Card card = model.GetPlayerSelectedCard(humanPlayerIndex);
             if (card != null)
@@ -403,7 +403,7 @@ public class GameController : MonoBehaviour {
     {
         model.PlayCard(turnCards[turnCards.Count - 1]);
         NotificationCenter.DefaultCenter().PostNotification("ReloadCards");
-        isPlayerTurnComfirmed = true;
+        isPlayerTurnConfirmed = true;
     }
 
     /// <summary>
@@ -413,7 +413,7 @@ public class GameController : MonoBehaviour {
     private void OnDisable()
     {
         dataManager.SaveModel(model.cards);
-        dataManager.SaveGameData(turnIndex, turnPlayerIndex, ((canUseHearts) ? 1 : 0));
+        dataManager.SaveGameData(turnIndex, turnPlayerIndex, canUseHearts ? 1 : 0);
         dataManager.SaveCurrentScore();
         dataManager.SaveTotalScore();
         dataManager.SaveTurnCards(turnCards);

@@ -24,7 +24,7 @@ public class TopBarGame : MonoBehaviour
 		topBar.rightButton.onClick.AddListener(() =>
 		{
 			// Without enough energy the click does nothing and no prompt is shown.
-			if (Energy.instance.IsEnuoghEnergy())
+			if (Energy.instance.IsEnoughEnergy())
 			{
 				DialogManager.Instance.SetLabel("Yes", "No", string.Empty);
 				DialogManager.Instance.ShowSelectDialog("New Game", "Are you sure you want to end your current game and start a new game?", result =>
