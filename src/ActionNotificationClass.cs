@@ -49,19 +49,19 @@ public class ActionNotificationClass : MonoBehaviour {
 			Dictionary<Component, UnityAction> removeList = new Dictionary<Component, UnityAction> ();			
 			Dictionary<Component, UnityAction> notifyList = (Dictionary<Component, UnityAction>)notifications [key];
 			
-			foreach (KeyValuePair<Component, UnityAction> listView in notifyList) {
+			foreach (KeyValuePair<Component, UnityAction> entry in notifyList) {
 				// Destroyed components test false, so they are collected here and dropped after
 				// the loop; removing while enumerating would throw.
-				if (!listView.Key) {
-					removeList.Add (listView.Key, listView.Value);
+				if (!entry.Key) {
+					removeList.Add (entry.Key, entry.Value);
 					continue;
 				}
 				
-				listView.Value.Invoke ();
+				entry.Value.Invoke ();
 			}
 			
-			foreach (KeyValuePair<Component, UnityAction> listView in removeList) {
-				notifyList.Remove (listView.Key);					
+			foreach (KeyValuePair<Component, UnityAction> entry in removeList) {
+				notifyList.Remove (entry.Key);					
 			}
 		}
 	}

@@ -48,19 +48,19 @@ public class EventNotificationClass : MonoBehaviour {
 			Dictionary<Component, UnityEvent> removeList = new Dictionary<Component, UnityEvent> ();			
 			Dictionary<Component, UnityEvent> notifyList = (Dictionary<Component, UnityEvent>)notifications [key];
 			
-			foreach (KeyValuePair<Component, UnityEvent> listView in notifyList) {
+			foreach (KeyValuePair<Component, UnityEvent> entry in notifyList) {
 				// Dead observers are gathered and removed after enumeration, since changing the
 				// dictionary mid-loop would throw.
-				if (!listView.Key) {
-					removeList.Add (listView.Key, listView.Value);
+				if (!entry.Key) {
+					removeList.Add (entry.Key, entry.Value);
 					continue;
 				}
 				
-				listView.Value.Invoke ();
+				entry.Value.Invoke ();
 			}
 			
-			foreach (KeyValuePair<Component, UnityEvent> listView in removeList) {
-				notifyList.Remove (listView.Key);					
+			foreach (KeyValuePair<Component, UnityEvent> entry in removeList) {
+				notifyList.Remove (entry.Key);					
 			}
 		}
 	}

@@ -45,21 +45,21 @@ public class MethodNotificationClass : MonoBehaviour {
 			Dictionary<Component, string> removeList = new Dictionary<Component, string> ();			
 			Dictionary<Component, string> notifyList = (Dictionary<Component, string>)notifications [key];
 			
-			foreach (KeyValuePair<Component, string> listView in notifyList) {
+			foreach (KeyValuePair<Component, string> entry in notifyList) {
 				// A destroyed observer tests false; it is removed after the loop rather than
 				// messaged.
-				if (!listView.Key) {
-					removeList.Add (listView.Key, listView.Value);
+				if (!entry.Key) {
+					removeList.Add (entry.Key, entry.Value);
 					continue;
 				}
 				
 				// SendMessage reaches every script on the observer's GameObject;
 				// DontRequireReceiver skips ones lacking the method instead of logging an error.
-				listView.Key.SendMessage (listView.Value, SendMessageOptions.DontRequireReceiver);					
+				entry.Key.SendMessage (entry.Value, SendMessageOptions.DontRequireReceiver);					
 			}
 			
-			foreach (KeyValuePair<Component, string> listView in removeList) {
-				notifyList.Remove (listView.Key);					
+			foreach (KeyValuePair<Component, string> entry in removeList) {
+				notifyList.Remove (entry.Key);					
 			}
 		}
 	}

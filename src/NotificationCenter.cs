@@ -105,17 +105,17 @@ public class NotificationCenter : MonoBehaviour {
 			List<Component> storedList = notifyList;
 			notifyList = new List<Component>(notifyList);		
 			List<Component> removeList = new List<Component> ();			
-			foreach (Component listView in notifyList) {
-				if (!listView) {
-					removeList.Add (listView);
+			foreach (Component observer in notifyList) {
+				if (!observer) {
+					removeList.Add (observer);
 					continue;
 				}
 				
-				listView.SendMessage (aNotification.name, aNotification, SendMessageOptions.DontRequireReceiver);					
+				observer.SendMessage (aNotification.name, aNotification, SendMessageOptions.DontRequireReceiver);					
 			}
 			
-			foreach (Component listView in removeList) {
-				storedList.Remove (listView);				
+			foreach (Component observer in removeList) {
+				storedList.Remove (observer);				
 			}			
 		}else {
 			Debug.Log ("Notify list not found in PostNotification:" + aNotification.name);
