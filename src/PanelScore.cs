@@ -19,54 +19,23 @@ public class PanelScore : MonoBehaviour
 	private void OnEnable()
 	{
 		this.playersNames[3] = PlayerName.GetPlayerName();
-		this.text = base.GetComponent<Text>();
+		this.text = GetComponent<Text>();
 		// Once anyone reaches 100, the leader line is prefixed; GetLeaderPlayerIndex is
 		// zero-based, matching this array.
 		if (!ScoreManager.ShouldContinueGame())
 		{
-			this.text.text = string.Concat(new object[]
-			{
-				this.playersNames[ScoreManager.GetLeaderPlayerIndex()],
-				" win!!!\n\n",
-				this.playersNames[0],
-				"\t",
-				ScoreManager.GetPlayerTotalScore(1),
-				"\n",
-				this.playersNames[1],
-				"\t",
-				ScoreManager.GetPlayerTotalScore(2),
-				"\n",
-				this.playersNames[2],
-				"\t",
-				ScoreManager.GetPlayerTotalScore(3),
-				"\n",
-				this.playersNames[3],
-				"\t",
-				ScoreManager.GetPlayerTotalScore(4),
-				"\n"
-			});
+			this.text.text = this.playersNames[ScoreManager.GetLeaderPlayerIndex()] + " win!!!\n\n"
+				+ this.playersNames[0] + "\t" + ScoreManager.GetPlayerTotalScore(1) + "\n"
+				+ this.playersNames[1] + "\t" + ScoreManager.GetPlayerTotalScore(2) + "\n"
+				+ this.playersNames[2] + "\t" + ScoreManager.GetPlayerTotalScore(3) + "\n"
+				+ this.playersNames[3] + "\t" + ScoreManager.GetPlayerTotalScore(4) + "\n";
 		}
 		else
 		{
-			this.text.text = string.Concat(new object[]
-			{
-				this.playersNames[0],
-				"\t",
-				ScoreManager.GetPlayerTotalScore(1),
-				"\n",
-				this.playersNames[1],
-				"\t",
-				ScoreManager.GetPlayerTotalScore(2),
-				"\n",
-				this.playersNames[2],
-				"\t",
-				ScoreManager.GetPlayerTotalScore(3),
-				"\n",
-				this.playersNames[3],
-				"\t",
-				ScoreManager.GetPlayerTotalScore(4),
-				"\n"
-			});
+			this.text.text = this.playersNames[0] + "\t" + ScoreManager.GetPlayerTotalScore(1) + "\n"
+				+ this.playersNames[1] + "\t" + ScoreManager.GetPlayerTotalScore(2) + "\n"
+				+ this.playersNames[2] + "\t" + ScoreManager.GetPlayerTotalScore(3) + "\n"
+				+ this.playersNames[3] + "\t" + ScoreManager.GetPlayerTotalScore(4) + "\n";
 		}
 	}
 }

@@ -12,16 +12,10 @@ public class PlayerEnergy : MonoBehaviour
     /// </summary>
     private IEnumerator Start()
     {
-        this.energy = base.GetComponent<Text>();
+        this.energy = GetComponent<Text>();
         while (true)
         {
-            this.energy.text = string.Concat(new object[]
-            {
-                "Energy: ",
-                PlayerPrefs.GetInt("EnergyCount"),
-                "/",
-                PlayerPrefs.GetInt("MaxEnergyCount")
-            });
+            this.energy.text = "Energy: " + PlayerPrefs.GetInt("EnergyCount") + "/" + PlayerPrefs.GetInt("MaxEnergyCount");
             yield return new WaitForSeconds(1f);
         }
     }

@@ -7,7 +7,7 @@ public class PlayerName : MonoBehaviour
 
 	private void Awake()
 	{
-		this.username = base.GetComponent<Text>();
+		this.username = GetComponent<Text>();
 		this.username.text = PlayerName.GetPlayerName();
 	}
 
