@@ -33,7 +33,7 @@ public class Model
     {
         // Copy of the deck so dealt cards can be removed without touching the model's list; 4
         // times 13 uses all 52.
-        List<Card> list = new List<Card>(this.cards);
+        List<Card> deck = new List<Card>(this.cards);
         // Create 4 players
         for (int i = 0; i < 4; i++)
         {
@@ -41,12 +41,12 @@ public class Model
             for (int j = 0; j < 13; j++)
             {
                 // Pick a random card from the remaining deck
-                int index = UnityEngine.Random.Range(0, list.Count);
-                Card card = list[index];
+                int index = UnityEngine.Random.Range(0, deck.Count);
+                Card card = deck[index];
                 card.playerIndex = i + 1;
                 // Player 4 is the human; computer players' cards are dealt face down, as Hided.
                 card.state = card.playerIndex != GameController.humanPlayerIndex ? Card.State.Hided : Card.State.None;
-                list.RemoveAt(index);
+                deck.RemoveAt(index);
             }
         }
     }

@@ -41,8 +41,8 @@ public class PopUpTool1 : MonoBehaviour
         {
             isRequestConfirmed = true;
             startTime = DateTime.Now;
-            var bufDict = listAds [PlayerPrefs.GetInt ("UsedMoreGames")] as IDictionary;
-            Application.OpenURL(bufDict["button_link"].ToString());
+            var popup = listAds [PlayerPrefs.GetInt ("UsedMoreGames")] as IDictionary;
+            Application.OpenURL(popup["button_link"].ToString());
         }
 
         Debug.Log(msg);
@@ -53,16 +53,16 @@ public class PopUpTool1 : MonoBehaviour
         var count = PlayerPrefs.GetInt("UsedMoreGames");
         if (listAds != null && listAds.Count > count)
         {
-            var bufDict = listAds[count] as IDictionary;
+            var popup = listAds[count] as IDictionary;
 
-            DialogManager.Instance.SetLabel(bufDict["link_button_text"].ToString(), bufDict["close_button_text"].ToString(), "");
-            DialogManager.Instance.ShowSelectDialog(bufDict["title"].ToString(), bufDict["description"].ToString(), delegate (bool result)
+            DialogManager.Instance.SetLabel(popup["link_button_text"].ToString(), popup["close_button_text"].ToString(), "");
+            DialogManager.Instance.ShowSelectDialog(popup["title"].ToString(), popup["description"].ToString(), delegate (bool result)
                 {
                     if (result)
                     {
                         isRequestConfirmed = true;
                         startTime = DateTime.Now;
-                        Application.OpenURL(bufDict["button_link"].ToString());
+                        Application.OpenURL(popup["button_link"].ToString());
                     }
                 });               
         } 
@@ -92,8 +92,8 @@ public class PopUpTool1 : MonoBehaviour
             isRequestConfirmed = false;
             if (DateTime.Now.Subtract(startTime).TotalSeconds > 60)
             {
-                var bufDict = listAds [PlayerPrefs.GetInt ("UsedMoreGames")] as IDictionary;
-                Energy.instance.AddEnergy(int.Parse(bufDict["credit"].ToString()));
+                var popup = listAds [PlayerPrefs.GetInt ("UsedMoreGames")] as IDictionary;
+                Energy.instance.AddEnergy(int.Parse(popup["credit"].ToString()));
                 PlayerPrefs.SetInt("UsedMoreGames", PlayerPrefs.GetInt("UsedMoreGames") + 1);
             }
         }
