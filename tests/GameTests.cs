@@ -243,7 +243,8 @@ public class PlayTests : Harness
         Assert.Equal(1, Played("Flip"));
     }
 
-    // Each of GameController's rule checks refuses its card with its message.
+    // Each of GameController's rule checks refuses its card with its message; a resumed game
+    // with hearts broken lets a heart lead.
     [Fact]
     public void RuleChecksRefuseWithTheirMessage()
     {
@@ -258,6 +259,8 @@ public class PlayTests : Harness
         Resume(Deal("0_3", "1_4"), 1, 4, false, 20, 20, 20, 20);
         Assert.EndsWith("You may not lead with hearts until a hearts has been played.", TryPlay("0_3"));
         Assert.DoesNotContain("Hearts are broken!", Program.Screen());
+        Resume(Deal("0_3", "1_4"), 1, 4, true, 20, 20, 20, 20);
+        Assert.Null(TryPlay("0_3"));
 
         Resume(Deal(Enumerable.Range(2, 13).Select(v => "0_" + v).ToArray()), 1, 4, false, 20, 20, 20, 20);
         Assert.Null(TryPlay("0_3"));
